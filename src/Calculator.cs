@@ -40,9 +40,7 @@ public class Calculator : MonoBehaviour
     {
         if (unit_HP < 35 && unit_HP > 0)
         {
-            // Integer division happens before the conversion to float, so 35 / 10 gives 3, not
-            // 3.5.
-            float d = demon_HP / unit_HP;
+            float d = (float)demon_HP / unit_HP;
             demonPerUnit.text = d.ToString();
         }
 

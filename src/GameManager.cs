@@ -5,7 +5,7 @@ public class GameManager : MonoBehaviour
 {
 
     private AudioSource audioSource;
-    private GameObject instance;
+    private static GameObject instance;
 
     private bool increasingVolume = true;
 

@@ -50,7 +50,7 @@ public class JobTests
     }
 
     [Fact]
-    public void MusicEasesInAndLivesOnThroughMainAndCredits()
+    public void MusicEasesInAndOneGameManagerLivesOn()
     {
         var manager = GameObject.FindGameObjectWithTag("GameManager");
         var music = manager.GetComponent<AudioSource>();
@@ -63,7 +63,11 @@ public class JobTests
         Do("wait 1");
         Assert.Equal(eased, music.volume);
         ToCredits();
-        Assert.Same(manager, GameObject.FindGameObjectWithTag("GameManager"));
+        Assert.Same(manager, Assert.Single(Engine.objects, o => o.tag == "GameManager"));
+        SceneManager.LoadScene("Intro");
+        Engine.Frame();
+        Assert.Same(manager, Assert.Single(Engine.objects, o => o.tag == "GameManager"));
+        Assert.True(music.isPlaying);
     }
 
     [Fact]
@@ -155,11 +159,12 @@ public class JobTests
     }
 
     [Fact]
-    public void OlderCalculatorLogsTheDemons()
+    public void OlderCalculatorLogsTheDemonsAndShowsUnitsPerDemon()
     {
         ToMain();
         Do("type i_stackSize 10", "type i_unitHP 10", "click test");
         Assert.Contains("Demon count: 2\nDemon remaining HP: 30\n1 demon per 10 units.\n", log.ToString());
+        Assert.Equal("3.5", Get<Text>("demonPerUnit").text);
     }
 
     static string CreditsShown()
