@@ -32,7 +32,6 @@ public static class Host
     {
         var words = line.Split(' ', 3);
         var name = words.Length > 1 ? words[1] : "";
-        var clicks = Clicks();
         switch (words[0])
         {
             case "key": Input.Press(KeyCode.Space); break;
@@ -41,8 +40,8 @@ public static class Host
             case "type" when Find<InputField>(name) is InputField field:
                 field.text = words.Length > 2 ? words[2] : "";
                 break;
-            case "click" when clicks.ContainsKey(name):
-                Engine.Catch(clicks[name]);
+            case "click" when Clicks().TryGetValue(name, out var click):
+                Engine.Catch(click);
                 break;
             case "volume" when float.TryParse(name, out var volume) && Find<Buttons>("Buttons") is Buttons buttons:
                 Engine.Catch(() => buttons.VolumeSlider(volume));
