@@ -53,15 +53,15 @@ public class Book : MonoBehaviour
     private void PreCalc()
     {
         // Convert.ToSingle throws on empty or non-numeric text.
-        stack_Size += System.Convert.ToSingle(i_StackSize.text);
+        stack_Size = System.Convert.ToSingle(i_StackSize.text);
         if (bonus_Hp > 0f && isElixir == false)
         {
-            unit_Hp += System.Convert.ToSingle(i_UnitHp.text);
+            unit_Hp = System.Convert.ToSingle(i_UnitHp.text);
             unit_Hp += bonus_Hp;
         }
         else
         {
-            unit_Hp += System.Convert.ToSingle(i_UnitHp.text);
+            unit_Hp = System.Convert.ToSingle(i_UnitHp.text);
         }
         // The elixir replaces the flat artifact bonus with a 25% multiplier on the typed health,
         // for example 8 becoming 10.
@@ -85,7 +85,6 @@ public class Book : MonoBehaviour
     private void ToInterface()
     {
         i_StackSize.text = stack_Size.ToString();
-        i_UnitHp.text = unit_Hp.ToString();
         o_StackHp.text = stack_Hp.ToString();
         // Fractional demon counts are shown to two decimal places.
         o_DemonCount.text = demon_Count.ToString("F2");

@@ -120,6 +120,8 @@ public class JobTests
         Calc("10", "10");
         Assert.Equal("10 10 100 2.86 100 30 3.50", Book());
         Assert.True(Get<AudioSource>("Book").isPlaying);
+        Do("click done");
+        Assert.Equal("10 10 100 2.86 100 30 3.50", Book());
     }
 
     [Fact]
@@ -129,13 +131,14 @@ public class JobTests
         Do("click vitality", "click vitality", "click life", "click vial", "click vial");
         Assert.Equal("vitality life vial elixirFade", Icons());
         Calc("10", "10");
-        Assert.Equal("10 14 140 4.00 140 0 2.50", Book());
+        Do("click done");
+        Assert.Equal("10 10 140 4.00 140 0 2.50", Book());
         Do("click reset");
-        Assert.Equal("0 0 0 0.00 0 0 0.00", Book());
+        Assert.Equal("0   0 0.00 0 0 0.00", Book());
         Assert.Equal("vitalityFade lifeFade vialFade elixirFade", Icons());
         Do("click vitality");
         Calc("10", "10");
-        Assert.Equal("10 11 110 3.14 110 5 3.18", Book());
+        Assert.Equal("10 10 110 3.14 110 5 3.18", Book());
     }
 
     [Fact]
@@ -145,7 +148,8 @@ public class JobTests
         Do("click vitality", "click vial", "click elixir");
         Assert.Equal("vitalityFade lifeFade vialFade elixir", Icons());
         Calc("10", "8");
-        Assert.Equal("10 10 100 2.86 100 30 3.50", Book());
+        Do("click done");
+        Assert.Equal("10 8 100 2.86 100 30 3.50", Book());
     }
 
     [Fact]
