@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The jobs of shared/jobs.md, each through the host's scenes and typed lines.
+// Each test runs the program through the host's scenes and typed lines.
 public class JobTests
 {
     readonly StringWriter log = new StringWriter();
